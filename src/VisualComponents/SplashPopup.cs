@@ -1,0 +1,133 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace SharpAccessory.VisualComponents
+{
+	/// <summary>
+	/// Popup that stretches an image over its inner area and centres text inside TextBounds. Every
+	/// property setter repaints.
+	/// </summary>
+	public sealed class SplashPopup : PopupBase
+	{
+		private Rectangle textBounds;
+
+		private Color foreColor;
+
+		private Image image;
+
+		private string text;
+
+		private Font font;
+
+		public string Text
+		{
+			get { return this.text; }
+			set
+			{
+				this.text = value;
+				this.Refresh();
+			}
+		}
+		public Rectangle TextBounds
+		{
+			get { return this.textBounds; }
+			set
+			{
+				this.textBounds = value;
+				this.Refresh();
+			}
+		}
+		public Font Font
+		{
+			get { return this.font; }
+			set
+			{
+				this.font = value;
+				this.Refresh();
+			}
+		}
+		public Color ForeColor
+		{
+			get { return this.foreColor; }
+			set
+			{
+				this.foreColor = value;
+				this.Refresh();
+			}
+		}
+		public Image Image
+		{
+			get { return this.image; }
+			set
+			{
+				this.image = value;
+				this.Refresh();
+			}
+		}
+
+		public SplashPopup()
+		{
+			this.font = new Font("Microsoft Sans Serif", 8.25f);
+			this.foreColor = Color.Gray;
+			this.image = null;
+			this.text = "";
+		}
+		/// <summary>
+		/// The popup owns its font, including one assigned through Font, and disposes it after the
+		/// strip.
+		/// </summary>
+		public override void Dispose()
+		{
+			base.Dispose();
+
+			if(this.font != null)
+				this.font.Dispose();
+		}
+		/// <summary>
+		/// Draws the image first, then the text, then raises Paint, so subscribers draw on top. The
+		/// image fills the area inside the one-pixel border.
+		/// </summary>
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			if(this.image != null)
+				e.Graphics.DrawImage(this.image, 1, 1, this.Size.Width - 2, this.Size.Height - 2);
+
+			this.RenderText(e.Graphics);
+
+			base.OnPaint(e);
+		}
+		private void RenderText(Graphics g)
+		{
+			if(this.text == null)
+				return;
+			if(this.text == "")
+				return;
+			if(this.font == null)
+				return;
+
+			Rectangle rectangle;
+			// Subtracting the measured box's own offset centres the visible text. With a bounds
+			// height of 100, a measured height of 20 and an offset of 3, y is the bounds Y plus
+			// 37.
+			Rectangle temp = VisualComponent.MeasureStringExact(this.text, this.font, this.textBounds.Width);
+			Region region = g.Clip;
+			Brush br;
+			int x, y;
+			
+			y = textBounds.Y + (this.textBounds.Height - temp.Height) / 2 - temp.Y;
+			x = this.textBounds.X + (this.textBounds.Width - temp.Width) / 2 - temp.X;
+			// The very tall layout box means wrapped text is never cut by the layout; the clip to
+			// TextBounds limits what shows.
+			rectangle = new Rectangle(x, y, this.textBounds.Width, short.MaxValue);
+
+			g.SetClip(this.textBounds);
+
+			br = new SolidBrush(this.foreColor);
+			g.DrawString(this.text, this.font, br, rectangle);
+			br.Dispose();
+
+			// Restores the inset clip so Paint subscribers keep it.
+			g.Clip = region;
+		}
+	}
+}
