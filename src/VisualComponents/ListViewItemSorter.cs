@@ -1,6 +1,5 @@
 namespace SharpAccessory.VisualComponents
 {
-    using SharpAccessory.Text;
     using System;
     using System.Collections;
     using System.Windows.Forms;

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Resources;
 using System.Windows.Forms;
-using SharpAccessory.VisualComponents.Internal;
 using SharpAccessory.VisualComponents.Dialogs;
 
 namespace SharpAccessory.VisualComponents.Dialogs

@@ -2,8 +2,6 @@ using System;
 using System.Drawing;
 using System.Resources;
 using System.Windows.Forms;
-using SharpAccessory.VisualComponents.Drawing;
-using SharpAccessory.VisualComponents.Internal;
 using SharpAccessory.VisualComponents.Dialogs;
 
 namespace SharpAccessory.VisualComponents.Dialogs

@@ -166,11 +166,11 @@ namespace SharpAccessory.VisualComponents.Dialogs {
 			chName = new ColumnHeader();
 			// Widths are given unscaled and multiplied by OptimalScalingFactor. For a factor of
 			// 1.5 each column is (int)(230 * 1.5) = 345 pixels wide.
-			chName.Width = (int)(230 * OptimalScalingFactor);
+			chName.Width = (int)(230 * VisualComponent.OptimalScalingFactor);
 			chName.Text = Internals.Strings[Name];
 
 			chValue = new ColumnHeader();
-			chValue.Width = (int)(230 * OptimalScalingFactor);
+			chValue.Width = (int)(230 * VisualComponent.OptimalScalingFactor);
 			chValue.Text = Internals.Strings[Value];
 
 			lv.Columns.Add(chName);
