@@ -7,13 +7,16 @@ namespace SharpAccessory.Imaging
 {
 	/// <summary>
 	/// Gives pixel access to a bitmap of any pixel format as 32-bit ARGB values. The bitmap stays
-	/// locked until <see cref="Dispose"/>, which writes the set pixels back into it.
+	/// locked until <see cref="Dispose"/>, which writes the set pixels back into it. Indexed
+	/// bitmaps are read only (libgdiplus locks them as 32-bit ARGB only for reading), so pixels set
+	/// on them are not written back.
 	/// </summary>
 	public sealed class BitmapProcessor : IDisposable
 	{
 		private Bitmap     bitmap;
 		private BitmapData data;
 		private int[]      pixels;
+		private bool       readOnly;
 
 		public int Width  { get { return data.Width; } }
 		public int Height { get { return data.Height; } }
@@ -23,7 +26,8 @@ namespace SharpAccessory.Imaging
 			Accessory.EnsureNotNull("bitmap", bitmap);
 
 			this.bitmap = bitmap;
-			data   = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height), ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
+			readOnly = (bitmap.PixelFormat & PixelFormat.Indexed) != 0;
+			data   = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height), readOnly ? ImageLockMode.ReadOnly : ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
 			pixels = new int[data.Height * data.Stride / 4];
 			Marshal.Copy(data.Scan0, pixels, 0, pixels.Length);
 		}
@@ -36,7 +40,8 @@ namespace SharpAccessory.Imaging
 		{
 			if (data == null) return;
 
-			Marshal.Copy(pixels, 0, data.Scan0, pixels.Length);
+			if (!readOnly)
+				Marshal.Copy(pixels, 0, data.Scan0, pixels.Length);
 			bitmap.UnlockBits(data);
 			data = null;
 		}
