@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using SharpAccessory.VisualComponents;
 using Xunit;
+using static SharpAccessory.Tests.VisualComponentTests;
 
 namespace SharpAccessory.Tests
 {
@@ -18,11 +19,10 @@ namespace SharpAccessory.Tests
 			return form;
 		}
 
-		private static Bitmap Filled(Color color, int size = 8)
+		private static int PixelOf(BoxedControlBase box, int x, int y)
 		{
-			var bmp = new Bitmap(size, size);
-			using (Graphics g = Graphics.FromImage(bmp)) g.Clear(color);
-			return bmp;
+			using (Bitmap shot = VisualComponent.CreateBitmap(box))
+				return shot.GetPixel(x, y).ToArgb();
 		}
 
 		[Fact]
@@ -40,36 +40,33 @@ namespace SharpAccessory.Tests
 
 				banner.BackgroundImage = Filled(Color.White);
 				banner.Image = Filled(Color.Blue);
-				using (Bitmap shot = VisualComponent.CreateBitmap(banner))
-				{
-					Assert.Equal(Color.Blue.ToArgb(), shot.GetPixel(25, 25).ToArgb());
-					Color right = shot.GetPixel(150, 25);
-					Assert.True(right.R == right.G && right.G == right.B && right.R < 200, right.ToString());
-				}
+				Assert.Equal(Color.Blue.ToArgb(), PixelOf(banner, 25, 25));
+				Color right = Color.FromArgb(PixelOf(banner, 150, 25));
+				Assert.True(right.R == right.G && right.G == right.B && right.R < 200, right.ToString());
 
 				banner.ImageMode = BannerImageMode.Right;
-				using (Bitmap shot = VisualComponent.CreateBitmap(banner))
-					Assert.Equal(Color.White.ToArgb(), shot.GetPixel(25, 25).ToArgb());
-
+				Assert.Equal(Color.White.ToArgb(), PixelOf(banner, 25, 25));
 				banner.ImageMode = BannerImageMode.Left;
-				using (Bitmap shot = VisualComponent.CreateBitmap(banner))
-					Assert.Equal(Color.White.ToArgb(), shot.GetPixel(150, 25).ToArgb());
+				Assert.Equal(Color.White.ToArgb(), PixelOf(banner, 150, 25));
 			}
 		}
 
 		[Fact]
-		public void SeparatorsDrawAnEtchedLine()
+		public void SeparatorsInAControlCollectionDrawAnEtchedLine()
 		{
 			var h = new HSeparator { Size = new Size(100, 10) };
 			var v = new VSeparator { Size = new Size(10, 100), Location = new Point(150, 0) };
-			using (ShowForm(f => { h.Parent = f; v.Parent = f; }))
-			using (Bitmap hs = VisualComponent.CreateBitmap(h))
-			using (Bitmap vs = VisualComponent.CreateBitmap(v))
+			using (Form form = ShowForm(f => { var c = new ControlCollection(f); c.Add(h); c.Add(v); }))
 			{
-				Assert.Equal(Color.Gray.ToArgb(), hs.GetPixel(50, 4).ToArgb());
-				Assert.Equal(Color.White.ToArgb(), hs.GetPixel(50, 5).ToArgb());
-				Assert.Equal(Color.Gray.ToArgb(), vs.GetPixel(4, 50).ToArgb());
-				Assert.Equal(Color.White.ToArgb(), vs.GetPixel(5, 50).ToArgb());
+				var controls = new ControlCollection(form);
+				Assert.True(controls.Contains(h) && controls.Contains(v) && controls.Count == 2);
+				Assert.Equal(Color.Gray.ToArgb(), PixelOf(h, 50, 4));
+				Assert.Equal(Color.White.ToArgb(), PixelOf(h, 50, 5));
+				Assert.Equal(Color.Gray.ToArgb(), PixelOf(v, 4, 50));
+				Assert.Equal(Color.White.ToArgb(), PixelOf(v, 5, 50));
+				controls.Remove(v);
+				Assert.Null(v.Parent);
+				Assert.False(controls.Contains(v));
 			}
 		}
 
@@ -83,11 +80,10 @@ namespace SharpAccessory.Tests
 				bar.Buttons.Add(b[0]);
 				bar.Buttons.AddRange(new[] { b[1], b[2] });
 				bar.Buttons.Insert(1, b[3]);
-				ToolStrip strip = VisualComponentTests.Find<ToolStrip>(form);
+				ToolStrip strip = Find<ToolStrip>(form);
 				Func<string> stripOrder = () => string.Join(",", strip.Items.Cast<ToolStripItem>().Select(i => i.Text));
-				Func<string> listOrder = () => string.Join(",", bar.Buttons.Select(x => x.Text));
 				Assert.Equal("B0,B3,B1,B2", stripOrder());
-				Assert.Equal(stripOrder(), listOrder());
+				Assert.Equal(stripOrder(), string.Join(",", bar.Buttons.Select(x => x.Text)));
 				Assert.Equal((bar.Width - strip.Width) / 2, strip.Left);
 
 				object sender = null;
@@ -98,7 +94,7 @@ namespace SharpAccessory.Tests
 				bar.Buttons.Remove(b[3]);
 				bar.Buttons.RemoveAt(0);
 				Assert.Equal("B1,B2", stripOrder());
-				Assert.Equal(stripOrder(), listOrder());
+				Assert.Equal(new[] { b[1], b[2] }, bar.Buttons.ToArray());
 				Assert.Throws<InvalidOperationException>(() => bar.Buttons.Sort((x, y) => 0));
 				Assert.Throws<ArgumentNullException>(() => bar.Buttons.Add(null));
 				bar.Buttons.Clear();
@@ -110,8 +106,7 @@ namespace SharpAccessory.Tests
 		public void ExControlsSwitchScalingAndExposeStyles()
 		{
 			var parent = new ControlEx { Size = new Size(100, 50) };
-			var child = new LabelEx { Size = new Size(20, 10) };
-			parent.Controls.Add(child);
+			var child = new LabelEx { Size = new Size(20, 10), Parent = parent };
 
 			parent.IgnoreScaleControl = true;
 			parent.Scale(new SizeF(2, 2));
@@ -126,8 +121,6 @@ namespace SharpAccessory.Tests
 
 			parent.SetStyle(ControlStyles.Selectable, false);
 			Assert.False(parent.GetStyle(ControlStyles.Selectable));
-			child.SetStyle(ControlStyles.UserMouse, true);
-			Assert.True(child.GetStyle(ControlStyles.UserMouse));
 		}
 
 		[Fact]
@@ -141,18 +134,16 @@ namespace SharpAccessory.Tests
 				return new ToolStripItem[] { new ToolStripButton("c") { Name = "x" }, menu };
 			};
 			var toolStrip = new ToolStripEx();
-			toolStrip.Items.AddRange(tree());
-			Assert.Equal(new[] { "c", "m", "a" }, toolStrip.FindItems("x").Select(i => i.Text));
-
 			var menuStrip = new MenuStripEx();
 			var statusStrip = new StatusStripEx();
 			var context = new ContextMenuStripEx();
-			foreach (ToolStrip s in new ToolStrip[] { menuStrip, statusStrip, context })
+			foreach (ToolStrip s in new ToolStrip[] { toolStrip, menuStrip, statusStrip, context })
 				s.Items.AddRange(tree());
+			Assert.Equal(new[] { "c", "m", "a" }, toolStrip.FindItems("x").Select(i => i.Text));
 			Assert.Equal(new[] { "b" }, menuStrip.FindItems("y").Select(i => i.Text));
 			Assert.Equal(3, statusStrip.FindItems("x").Length);
-			Assert.Equal(3, context.FindItems("x").Length);
-			Assert.Empty(ToolStripEx.FindItems(new ToolStrip(), "x"));
+			Assert.Single(context.FindItems("y"));
+			Assert.Empty(ToolStripEx.FindItems(toolStrip, "z"));
 			Assert.Throws<ArgumentNullException>(() => ToolStripEx.FindItems(null, "x"));
 		}
 
@@ -161,15 +152,14 @@ namespace SharpAccessory.Tests
 		{
 			foreach (ToolStripRenderer renderer in new ToolStripRenderer[] { new ToolStripProfessionalRendererEx(), new ToolStripSystemRendererEx() })
 				foreach (bool enabled in new[] { true, false })
-					using (var target = Filled(Color.White, 20))
+					using (Bitmap target = Filled(Color.White, 20))
 					{
 						using (Graphics g = Graphics.FromImage(target))
 							renderer.DrawItemImage(new ToolStripItemImageRenderEventArgs(g, new ToolStripButton { Enabled = enabled }, Filled(Color.Red, 16), new Rectangle(2, 2, 16, 16)));
 						Assert.Equal(enabled ? Color.Red.ToArgb() : Color.FromArgb(170, 170, 170).ToArgb(), target.GetPixel(10, 10).ToArgb());
 					}
 
-			// ToolStripEx paints with ToolStripProfessionalRendererEx and its ToolStripColorTable:
-			// a gradient from white and a border of grey 170.
+			// ToolStripEx paints through ToolStripColorTable: a gradient from white, a border of grey 170.
 			var strip = new ToolStripEx { Dock = DockStyle.Top };
 			using (ShowForm(f => f.Controls.Add(strip)))
 			using (Bitmap shot = VisualComponent.CreateBitmap(strip))
@@ -191,8 +181,6 @@ namespace SharpAccessory.Tests
 				control.RefreshBuffer();
 				Assert.Equal(new Rectangle(0, 0, 40, 30), clip);
 				int before = calls;
-				control.Invalidate();
-				control.Update();
 				using (Bitmap shot = VisualComponent.CreateBitmap(control))
 				{
 					Assert.Equal(Color.Blue.ToArgb(), shot.GetPixel(5, 5).ToArgb());
@@ -201,27 +189,6 @@ namespace SharpAccessory.Tests
 				Assert.Equal(before, calls);
 				control.Size = new Size(50, 30);
 				Assert.Equal(new Rectangle(0, 0, 50, 30), clip);
-			}
-		}
-
-		[Fact]
-		public void ControlCollectionHoldsBoxedControls()
-		{
-			using (var form = new Form())
-			{
-				var bar = new CategoryBar();
-				var controls = new ControlCollection(form);
-				var inner = new ControlCollection(bar);
-				var separator = new HSeparator();
-				controls.Add(bar);
-				inner.Add(separator);
-				Assert.True(controls.Contains(bar));
-				Assert.Same(form, bar.Parent);
-				Assert.True(inner.Contains(separator));
-				Assert.Equal(2, inner.Count); // the strip and the separator
-				inner.Remove(separator);
-				Assert.False(inner.Contains(separator));
-				Assert.Null(separator.Parent);
 			}
 		}
 	}

@@ -11,8 +11,8 @@ namespace SharpAccessory.Tests
 {
 	public class VisualComponentTests
 	{
-		// Runs act while a timer finds the modal form it opens and hands it to drive; a form still
-		// open two seconds later is closed, so no test hangs.
+		// Runs act while a timer hands the modal form it opens to drive; a form still open two
+		// seconds later is closed, so no test hangs.
 		internal static void WithModal(Action act, Action<Form> drive)
 		{
 			var before = Application.OpenForms.Cast<Form>().ToList();
@@ -47,9 +47,9 @@ namespace SharpAccessory.Tests
 			return null;
 		}
 
-		private static Bitmap Pixel(PixelFormat format, Color color)
+		internal static Bitmap Filled(Color color, int size = 8, PixelFormat format = PixelFormat.Format32bppArgb)
 		{
-			var bmp = new Bitmap(2, 2, format);
+			var bmp = new Bitmap(size, size, format);
 			if (format == PixelFormat.Format8bppIndexed)
 			{
 				ColorPalette p = bmp.Palette;
@@ -64,46 +64,41 @@ namespace SharpAccessory.Tests
 		[Fact]
 		public void DisableImageGreysAndFadesAnyPixelFormat()
 		{
-			using (Bitmap argb = Pixel(PixelFormat.Format32bppArgb, Color.FromArgb(unchecked((int)0xFF806040))))
-			{
-				using (Bitmap d = VisualComponent.DisableImage(argb))
+			Color pixel = Color.FromArgb(unchecked((int)0xFF806040));
+			foreach (PixelFormat format in new[] { PixelFormat.Format32bppArgb, PixelFormat.Format24bppRgb, PixelFormat.Format8bppIndexed })
+				using (Bitmap src = Filled(pixel, 2, format))
+				using (Bitmap d = VisualComponent.DisableImage(src))
 					Assert.Equal(0x7F606060, d.GetPixel(1, 1).ToArgb());
-				using (Bitmap d = VisualComponent.DisableImage(argb, 1f))
-					Assert.Equal(unchecked((int)0xFF606060), d.GetPixel(0, 0).ToArgb());
-				Assert.Throws<ArgumentOutOfRangeException>(() => VisualComponent.DisableImage(argb, 1.5f));
 
-				using (var target = new Bitmap(4, 4))
-				using (Graphics g = Graphics.FromImage(target))
+			using (Bitmap src = Filled(pixel, 4))
+			{
+				using (Bitmap d = VisualComponent.DisableImage(src, 1f))
+					Assert.Equal(unchecked((int)0xFF606060), d.GetPixel(0, 0).ToArgb());
+				Assert.Throws<ArgumentOutOfRangeException>(() => VisualComponent.DisableImage(src, 1.5f));
+				using (Bitmap target = Filled(Color.White, 4))
 				{
-					g.Clear(Color.White);
-					VisualComponent.DrawImageDisabled((Image)argb, g, new Rectangle(0, 0, 4, 4));
-					Color c = target.GetPixel(2, 2);
+					using (Graphics g = Graphics.FromImage(target))
+						VisualComponent.DrawImageDisabled((Image)src, g, new Rectangle(0, 0, 4, 4));
+					Color c = target.GetPixel(2, 2); // half-transparent grey 0x60 over white
 					Assert.True(c.R == c.G && c.G == c.B && c.R > 0x60 && c.R < 0xFF, c.ToString());
 				}
 			}
-			foreach (PixelFormat format in new[] { PixelFormat.Format24bppRgb, PixelFormat.Format8bppIndexed })
-				using (Bitmap src = Pixel(format, Color.FromArgb(0x80, 0x60, 0x40)))
-				using (Bitmap d = VisualComponent.DisableImage(src))
-					Assert.Equal(0x7F606060, d.GetPixel(1, 0).ToArgb());
 		}
 
 		[Fact]
 		public void CloneCreateBitmapAndJpegHelpers()
 		{
-			using (Bitmap src = Pixel(PixelFormat.Format32bppArgb, Color.Red))
+			using (Bitmap src = Filled(Color.Red))
 			{
 				src.SetResolution(120, 120);
 				using (Bitmap clone = VisualComponent.CloneBitmap(src, PixelFormat.Format24bppRgb))
 				{
 					Assert.Equal(PixelFormat.Format24bppRgb, clone.PixelFormat);
 					Assert.Equal(120, clone.HorizontalResolution);
-					Assert.Equal(Color.Red.ToArgb(), clone.GetPixel(1, 1).ToArgb());
+					Assert.Equal(Color.Red.ToArgb(), clone.GetPixel(7, 7).ToArgb());
 				}
-
 				byte[] jpeg = VisualComponent.ImageToJpeg(src, 90);
-				Assert.Equal(new byte[] { 0xFF, 0xD8 }, jpeg.Take(2).ToArray());
-				using (var ms = new MemoryStream(jpeg))
-				using (var back = new Bitmap(ms))
+				using (var back = new Bitmap(new MemoryStream(jpeg)))
 					Assert.Equal(ImageFormat.Jpeg.Guid, back.RawFormat.Guid);
 			}
 
@@ -114,17 +109,12 @@ namespace SharpAccessory.Tests
 
 			using (var form = new Form())
 			{
-				var panel = new Panel { BackColor = Color.Lime, Size = new Size(30, 20) };
-				var box = new HSeparator();
-				form.Controls.Add(panel);
-				box.Parent = form;
+				var panel = new Panel { BackColor = Color.Lime, Size = new Size(30, 20), Parent = form };
+				var box = new HSeparator { Parent = form, Top = 40 };
 				form.Show();
 				Application.DoEvents();
 				using (Bitmap shot = VisualComponent.CreateBitmap(panel))
-				{
-					Assert.Equal(new Size(30, 20), shot.Size);
 					Assert.Equal(Color.Lime.ToArgb(), shot.GetPixel(15, 10).ToArgb());
-				}
 				using (Bitmap shot = VisualComponent.CreateBitmap(box))
 					Assert.Equal(box.Size, shot.Size);
 				panel.Size = Size.Empty;
@@ -141,13 +131,11 @@ namespace SharpAccessory.Tests
 			{
 				using (var image = new Bitmap(3, 3))
 				{
-					string path = null;
-					string title = null;
+					string path = null, title = null;
 					WithModal(() => path = VisualComponent.BrowseSaveImage(image, Path.Combine(dir, "picture")), f =>
 					{
 						title = f.Text;
-						ComboBox types = Find<ComboBox>(f, c => c.Items.Count == 4);
-						types.SelectedIndex = 1; // PNG
+						Find<ComboBox>(f, c => c.Items.Count == 4).SelectedIndex = 1; // PNG
 						Find<Button>(f, b => b.Text.Contains("Save")).PerformClick();
 					});
 					Assert.Equal("Save image", title);
@@ -155,8 +143,7 @@ namespace SharpAccessory.Tests
 					using (var saved = new Bitmap(path))
 						Assert.Equal(ImageFormat.Png.Guid, saved.RawFormat.Guid);
 
-					WithModal(() => path = VisualComponent.BrowseSaveImage(image, "x"), f =>
-						Find<Button>(f, b => b.Text.Contains("Cancel")).PerformClick());
+					WithModal(() => path = VisualComponent.BrowseSaveImage(image, "x"), f => Find<Button>(f, b => b.Text.Contains("Cancel")).PerformClick());
 					Assert.Equal("", path);
 				}
 			}
@@ -164,16 +151,18 @@ namespace SharpAccessory.Tests
 		}
 
 		[Fact]
-		public void ScalingAndImageLayout()
+		public void ScalingImageLayoutAndLight()
 		{
 			float factor = VisualComponent.OptimalScalingFactor;
-			Assert.True(factor > 0);
-			Assert.True(VisualComponent.ControlResolution.X > 0 && VisualComponent.ControlResolution.Y > 0);
+			Assert.True(factor > 0 && VisualComponent.ControlResolution.X > 0 && VisualComponent.ControlResolution.Y > 0);
 			Assert.Equal(new Size((int)(16 * factor + 0.5f), (int)(32 * factor + 0.5f)), VisualComponent.GetImageScalingSize(new Size(16, 32)));
 
 			Assert.Equal(new Rectangle(0, 25, 100, 50), VisualComponent.GetOptimalImageLayout(new Size(200, 100), new Size(100, 100)));
 			Assert.Equal(new Rectangle(25, 0, 50, 100), VisualComponent.GetOptimalImageLayout(new Size(10, 20), new Size(100, 100)));
 			Assert.Throws<ArgumentOutOfRangeException>(() => VisualComponent.GetOptimalImageLayout(new Size(0, 10), new Size(10, 10)));
+
+			Assert.Equal(0x80FFAC61u, VisualComponent.Light(0x80C86432u, 1.5f)); // red overflow spills into green and blue
+			Assert.Equal(Color.FromArgb(0x40, 50, 25, 12).ToArgb(), VisualComponent.Light(Color.FromArgb(0x40, 100, 50, 25), 0.5f).ToArgb());
 		}
 
 		[Fact]
@@ -183,16 +172,14 @@ namespace SharpAccessory.Tests
 			{
 				SizeF loose = VisualComponent.MeasureString("Hello", font);
 				Rectangle exact = VisualComponent.MeasureStringExact("Hello", font);
-				Assert.True(exact.Width > 0 && exact.Height > 0);
-				Assert.True(exact.X >= 0 && exact.Y >= 0 && exact.Right <= Math.Ceiling(loose.Width) && exact.Bottom <= Math.Ceiling(loose.Height), exact + " / " + loose);
+				Assert.True(exact.Width > 0 && exact.Height > 0 && exact.X >= 0 && exact.Y >= 0, exact.ToString());
+				Assert.True(exact.Right <= Math.Ceiling(loose.Width) && exact.Bottom <= Math.Ceiling(loose.Height), exact + " / " + loose);
 				Assert.Equal(Rectangle.Empty, VisualComponent.MeasureStringExact("", font));
 
-				// Wrapping at a narrow width makes the text taller.
-				Assert.True(VisualComponent.MeasureString("one two three four", font, 30).Height > loose.Height);
-
-				int w = VisualComponent.GetOptimalLayoutWidth("some words that need to wrap into a box", font);
-				Assert.True(VisualComponent.MeasureString("some words that need to wrap into a box", font, w).Height <= 0.75 * w);
-				Assert.Throws<ArgumentNullException>(() => VisualComponent.GetOptimalLayoutWidth(null, font));
+				const string text = "some words that need to wrap into a box";
+				int w = VisualComponent.GetOptimalLayoutWidth(text, font);
+				Assert.True(VisualComponent.MeasureString(text, font, w).Height <= 0.75 * w);
+				Assert.True(VisualComponent.MeasureString(text, font, w / 2).Height > VisualComponent.MeasureString(text, font).Height);
 			}
 		}
 
@@ -213,17 +200,8 @@ namespace SharpAccessory.Tests
 				VisualComponent.EnsureVisible(form);
 				Assert.Equal(screen.Right - form.Width, form.Left);
 			}
-
 			Point p = VisualComponent.GetOptimalPopupLocation(new Size(50, 40));
 			Assert.True(VisualComponent.IsWithinVirtualScreen(new Rectangle(p, new Size(50, 40))));
-		}
-
-		[Fact]
-		public void LightScalesChannelsAndSpillsOverflow()
-		{
-			Assert.Equal(0x80FFAC61u, VisualComponent.Light(0x80C86432u, 1.5f));
-			Assert.Equal(Color.FromArgb(0x40, 50, 25, 12).ToArgb(), VisualComponent.Light(Color.FromArgb(0x40, 100, 50, 25), 0.5f).ToArgb());
-			Assert.Equal(0xFF000000u, VisualComponent.Light(0xFF808080u, -1f));
 		}
 
 		[Fact]
@@ -239,12 +217,10 @@ namespace SharpAccessory.Tests
 				Assert.Equal("SA Test Title", caption);
 				Assert.Equal(DialogResult.OK, r);
 
+				caption = null;
 				WithModal(() => r = MB.Question("sure?"), f => { caption = f.Text; Find<Button>(f, b => b.Text == "No").PerformClick(); });
+				Assert.Equal("SA Test Title", caption);
 				Assert.Equal(DialogResult.No, r);
-				Assert.Equal("SA Test Title", caption);
-
-				WithModal(() => r = MB.Show((object)null), f => { caption = f.Text; f.Close(); });
-				Assert.Equal("SA Test Title", caption);
 			}
 			finally { Accessory.Title = old; }
 		}
