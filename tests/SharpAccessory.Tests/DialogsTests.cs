@@ -24,11 +24,7 @@ namespace SharpAccessory.Tests
 
 		private static IEnumerable<Control> All(Control c)
 		{
-			foreach (Control child in c.Controls)
-			{
-				yield return child;
-				foreach (Control g in All(child)) yield return g;
-			}
+			return c.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(All(child)));
 		}
 
 		private static T Find<T>(Form f, Func<T, bool> match = null) where T : Control
@@ -176,17 +172,8 @@ namespace SharpAccessory.Tests
 			d.Items.AddRange(new object[] { "red", "green", "blue" });
 			bool okBefore = true, openAfterEnter = false;
 			DialogResult r = Drive(true, d.ShowDialog,
-				f =>
-				{
-					okBefore = Btn(f, "OK").Enabled;
-					Key(Find<ComboBox>(f), Keys.Enter);
-				},
-				f =>
-				{
-					openAfterEnter = f.Visible;
-					Find<ComboBox>(f).SelectedIndex = 1;
-					Btn(f, "OK").PerformClick();
-				});
+				f => { okBefore = Btn(f, "OK").Enabled; Key(Find<ComboBox>(f), Keys.Enter); },
+				f => { openAfterEnter = f.Visible; Find<ComboBox>(f).SelectedIndex = 1; Btn(f, "OK").PerformClick(); });
 			Assert.False(okBefore);
 			Assert.True(openAfterEnter);
 			Assert.Equal(DialogResult.OK, r);
@@ -204,11 +191,7 @@ namespace SharpAccessory.Tests
 			d.Message = "Your name?";
 			bool okBefore = true, openAfterEnter = false, okAfterClear = true;
 			DialogResult r = Drive(true, d.ShowDialog,
-				f =>
-				{
-					okBefore = Btn(f, "OK").Enabled;
-					Key(Find<TextBox>(f), Keys.Enter);
-				},
+				f => { okBefore = Btn(f, "OK").Enabled; Key(Find<TextBox>(f), Keys.Enter); },
 				f =>
 				{
 					openAfterEnter = f.Visible;
