@@ -20,5 +20,13 @@ namespace SharpAccessory.VisualComponents
 		{
 			return ToolStripEx.FindItems(this, name);
 		}
+
+		protected override void OnLayout(LayoutEventArgs e)
+		{
+			// Mono's menu layout fits the size to the items even with AutoSize off; keep the set size.
+			Size size = Size;
+			base.OnLayout(e);
+			if (!AutoSize)	Size = size;
+		}
 	}
 }

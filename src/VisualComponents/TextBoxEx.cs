@@ -129,6 +129,13 @@ namespace SharpAccessory.VisualComponents
 			if (ignoreScaleControl)	return;
 			base.ScaleControl(factor, specified);
 		}
+		protected override void WndProc(ref Message m)
+		{
+			base.WndProc(ref m);
+			// Mono's TextBox paints itself and never calls OnPaint, so the hint is drawn after WM_PAINT.
+			if(m.Msg == 0x000F && Type.GetType("Mono.Runtime") != null)
+				using(Graphics g = CreateGraphics())	OnPaint(new PaintEventArgs(g, ClientRectangle));
+		}
 
 		/// <summary>
 		/// Renders a throwaway text box with the same settings holding "T", finds the first dark
