@@ -243,9 +243,9 @@ namespace SharpAccessory.VisualComponents
             // OnControlSizeChanged from re-entering this method.
             ignoreSizeChanged = true;
 
-            // Editors are stacked top to bottom with no gap; heights 20, 30 and 25 give tops 0, 20
-            // and 50.
-            int         y = 0;
+            // Editors are stacked top to bottom with no gap from the scrolled top; unscrolled, heights
+            // 20, 30 and 25 give tops 0, 20 and 50.
+            int         y = InnerControl.AutoScrollPosition.Y;
 
             foreach (ItemEditor control in controls)
             {

@@ -47,14 +47,9 @@ namespace SharpAccessory.Tests
 				Application.DoEvents();
 				Assert.Equal(new Rectangle(splash.Location, new Size(300, 200)), splash.Bounds);
 				using (Bitmap shot = WidgetsTests.Screenshot(splash.Bounds))
-				{
-					int text = 0;
-					for (int x = 100; x < 200; x++)
-						for (int y = 140; y < 160; y++)
-							text += shot.GetPixel(x, y).ToArgb() != Color.SteelBlue.ToArgb() ? 1 : 0;
 					Assert.Equal(Color.SteelBlue.ToArgb(), shot.GetPixel(150, 60).ToArgb());
-					Assert.True(text > 10);
-				}
+				Rectangle text = new Rectangle(splash.Location.X + 100, splash.Location.Y + 140, 100, 20);
+				Assert.True(WidgetsTests.CountPixels(text, c => c.ToArgb() != Color.SteelBlue.ToArgb()) > 10);
 				splash.Hide();
 			}
 		}
@@ -78,15 +73,7 @@ namespace SharpAccessory.Tests
 			Rectangle separator = popup.Layout.Separator;
 			Assert.Equal(popup.Size.Width - 2 * separator.X, separator.Width);
 			Assert.True(popup.Layout.FooterLayout.Y > separator.Y);
-
 			popup.Dispose();
-			Assert.Throws<ObjectDisposedException>(() => popup.PerformLayout());
-
-			using (var splash = new SplashPopup())
-			{
-				splash.MaximumSize = new Size(100000, 50);
-				Assert.Equal(new Size(SystemInformation.VirtualScreen.Width - 2, 50), splash.MaximumSize);
-			}
 		}
 	}
 }

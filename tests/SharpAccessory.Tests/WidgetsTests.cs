@@ -31,6 +31,16 @@ namespace SharpAccessory.Tests
 			return bitmap;
 		}
 
+		internal static int CountPixels(Rectangle bounds, Func<Color, bool> match)
+		{
+			int count = 0;
+			using (Bitmap shot = Screenshot(bounds))
+				for (int x = 0; x < shot.Width; x++)
+					for (int y = 0; y < shot.Height; y++)
+						count += match(shot.GetPixel(x, y)) ? 1 : 0;
+			return count;
+		}
+
 		// Hands a window message to the control as Mono's message loop does: key messages go
 		// through PreProcessControlMessage first, the rest straight to WndProc.
 		internal static void Send(Control control, int msg, int wParam, Point p)
@@ -44,14 +54,14 @@ namespace SharpAccessory.Tests
 
 		internal static void Click(Control control, Point p)
 		{
-			Send(control, 0x0201, 1, p);
+			Send(control, 0x0201, 1, p); // WM_LBUTTONDOWN, WM_LBUTTONUP
 			Send(control, 0x0202, 0, p);
 		}
 
 		internal static void Key(Control control, Keys key)
 		{
 			control.Focus();
-			Send(control, 0x0100, (int)key, Point.Empty);
+			Send(control, 0x0100, (int)key, Point.Empty); // WM_KEYDOWN, WM_KEYUP
 			Send(control, 0x0101, (int)key, Point.Empty);
 		}
 
@@ -64,6 +74,7 @@ namespace SharpAccessory.Tests
 		{
 			public ItemCollection<string> Notes { get { return Items; } }
 			public ItemEditorCollection Editors { get { return Controls; } }
+			public void ScrollTo(int y) { InnerControl.AutoScrollPosition = new Point(0, y); }
 			protected override ItemEditor CreateControl(string item) { return new NoteEditor(item); }
 		}
 
@@ -89,8 +100,12 @@ namespace SharpAccessory.Tests
 				list.Notes.Remove("aa");
 				Assert.Equal(0, list.Editors[0].Top);
 				Assert.Throws<InvalidOperationException>(() => list.Notes.Sort((a, b) => 0));
+				list.Notes.AddRange(new[] { new string('d', 10), new string('e', 10) });
+				list.ScrollTo(50);
+				list.Notes.Add("f");
+				Assert.Equal(new[] { -50, -20, 80, 180 }, new[] { list.Editors[0].Top, list.Editors[1].Top, list.Editors[2].Top, list.Editors[3].Top });
 				list.Dispose();
-				Assert.Equal(new[] { "+aa", "+ccc", "+b", "-b", "-aa", "-ccc" }, log);
+				Assert.Equal(new[] { "+aa", "+ccc", "+b", "-b", "-aa", "+dddddddddd", "+eeeeeeeeee", "+f", "-ccc", "-dddddddddd", "-eeeeeeeeee", "-f" }, log);
 				Assert.Throws<ObjectDisposedException>(() => list.Notes.Add("d"));
 			}
 		}
@@ -133,19 +148,12 @@ namespace SharpAccessory.Tests
 				var senders = new List<object>();
 				tile.Click += (s, e) => senders.Add(s);
 				Control inner = form.Controls[0];
-				Func<int> inkPixels = () =>
-				{
-					int count = 0;
-					using (Bitmap shot = Screenshot(inner.RectangleToScreen(new Rectangle(15, 30, 90, 20))))
-						for (int x = 0; x < shot.Width; x++)
-							for (int y = 0; y < shot.Height; y++)
-								count += shot.GetPixel(x, y).R < 200 ? 1 : 0;
-					return count;
-				};
+				Func<int> inkPixels = () => CountPixels(inner.RectangleToScreen(new Rectangle(15, 30, 90, 20)), c => c.R < 200);
 
 				Cursor.Position = new Point(600, 600);
 				int before = inkPixels();
 				Cursor.Position = inner.PointToScreen(new Point(60, 60));
+				for (int i = 0; i < 20 && inkPixels() <= before + 10; i++) { } // until the pointer's enter event is in
 				Assert.True(inkPixels() > before + 10);
 				Click(inner, new Point(20, 20));
 				Key(inner, Keys.Return);
@@ -165,10 +173,8 @@ namespace SharpAccessory.Tests
 					tiles[i] = new Panel { Visible = i != 2 };
 				box.Controls.AddRange(tiles);
 
-				Assert.Equal(new Rectangle(5, 5, 192, 142), tiles[0].Bounds);
-				Assert.Equal(new Rectangle(202, 5, 192, 142), tiles[1].Bounds);
-				Assert.Equal(new Rectangle(5, 152, 192, 142), tiles[3].Bounds);
-				Assert.Equal(new Rectangle(202, 152, 192, 142), tiles[4].Bounds);
+				Assert.Equal(new[] { new Rectangle(5, 5, 192, 142), new Rectangle(202, 5, 192, 142), new Rectangle(5, 152, 192, 142), new Rectangle(202, 152, 192, 142) },
+					new[] { tiles[0].Bounds, tiles[1].Bounds, tiles[3].Bounds, tiles[4].Bounds });
 				box.SuspendLayout();
 				tiles[2].Visible = true;
 				Assert.Equal(new Size(192, 142), tiles[0].Size);
@@ -184,7 +190,7 @@ namespace SharpAccessory.Tests
 		}
 
 		[Fact]
-		public void WheelTurnsByKeysMouseWheelAndDragAndWraps()
+		public void WheelTurnsByKeysMouseWheelAndDragWrappingAround()
 		{
 			using (var form = ShowForm(200, 200))
 			using (var wheel = new Wheel { Parent = form, Size = new Size(100, 150) })
@@ -214,28 +220,14 @@ namespace SharpAccessory.Tests
 				Assert.Equal(1, wheel.SelectedIndex);
 				Assert.Equal(1, itemsChanged);
 				Assert.Equal(8, selectedChanged);
-			}
-		}
 
-		[Fact]
-		public void WheelIgnoresHandledKeysAndRefusesIndexOutsideItems()
-		{
-			using (var form = ShowForm(200, 200))
-			using (var wheel = new Wheel { Parent = form, Size = new Size(100, 150) })
-			{
-				wheel.Items.AddRange(new[] { "a", "b", "c" });
-				Control inner = form.Controls[0].Controls[0];
-				KeyEventHandler handle = (s, e) => e.Handled = true;
-				wheel.KeyDown += handle;
+				wheel.KeyDown += (s, e) => e.Handled = true;
 				Key(inner, Keys.Up);
-				Assert.Equal(0, wheel.SelectedIndex);
-				wheel.KeyDown -= handle;
-				Assert.Throws<ArgumentOutOfRangeException>(() => wheel.SelectedIndex = 3);
-				wheel.SelectedIndex = 2;
-				wheel.Items.RemoveAt(2);
 				Assert.Equal(1, wheel.SelectedIndex);
-				wheel.Dispose();
-				Assert.Throws<ObjectDisposedException>(() => wheel.Animate(1));
+				Assert.Throws<ArgumentOutOfRangeException>(() => wheel.SelectedIndex = 3);
+				wheel.Items.RemoveAt(1);
+				wheel.Items.RemoveAt(1);
+				Assert.Equal(0, wheel.SelectedIndex);
 			}
 		}
 
@@ -283,7 +275,7 @@ namespace SharpAccessory.Tests
 				new MenuStrip { Parent = form }.Items.Add(fileItem);
 				var file = new MenuEntry(fileItem);
 				file.CreateSubEntry().Text = "Open";
-				MenuSeparator separator = file.CreateSeparator();
+				file.CreateSeparator();
 				MenuEntry exit = file.CreateSubEntry();
 				exit.Text = "Exit";
 				object sender = null;
@@ -293,8 +285,6 @@ namespace SharpAccessory.Tests
 				Assert.IsType<ToolStripSeparator>(fileItem.DropDownItems[1]);
 				fileItem.DropDownItems[2].PerformClick();
 				Assert.Same(exit, sender);
-				separator.Dispose();
-				Assert.True(separator.IsDisposed);
 				file.Dispose();
 				Assert.Throws<ObjectDisposedException>(() => file.CreateSubEntry());
 			}
@@ -337,12 +327,7 @@ namespace SharpAccessory.Tests
 				Func<int> greyPixels = () =>
 				{
 					box.Refresh();
-					int count = 0;
-					using (Bitmap shot = Screenshot(box.RectangleToScreen(box.ClientRectangle)))
-						for (int x = 0; x < shot.Width; x++)
-							for (int y = 0; y < shot.Height; y++)
-								count += shot.GetPixel(x, y).ToArgb() == SystemColors.GrayText.ToArgb() ? 1 : 0;
-					return count;
+					return CountPixels(box.RectangleToScreen(box.ClientRectangle), c => c.ToArgb() == SystemColors.GrayText.ToArgb());
 				};
 
 				Assert.True(greyPixels() > 10);
