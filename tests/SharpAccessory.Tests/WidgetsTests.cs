@@ -79,7 +79,7 @@ namespace SharpAccessory.Tests
 		}
 
 		[Fact]
-		public void ComplexListBoxStacksEditorsAndDropsItemOfDisposedEditor()
+		public void ComplexListBoxStacksEditorsFromScrolledTopAndDropsItemOfDisposedEditor()
 		{
 			using (var form = ShowForm(300, 200))
 			{
