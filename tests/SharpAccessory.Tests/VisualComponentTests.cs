@@ -1,16 +1,24 @@
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using Thread = System.Threading.Thread;
 using System.Windows.Forms;
 using SharpAccessory.VisualComponents;
 using Xunit;
 
 namespace SharpAccessory.Tests
 {
-	public class VisualComponentTests
+	public class VisualComponentTests : IDisposable
 	{
+		private readonly CultureInfo uiCulture = Thread.CurrentThread.CurrentUICulture;
+
+		public VisualComponentTests() { Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US"); }
+
+		public void Dispose() { Thread.CurrentThread.CurrentUICulture = uiCulture; }
+
 		// Runs act while a timer hands the modal form it opens to drive; a form still open two
 		// seconds later is closed, so no test hangs.
 		internal static void WithModal(Action act, Action<Form> drive)
