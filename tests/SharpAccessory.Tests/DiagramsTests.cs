@@ -78,10 +78,8 @@ namespace SharpAccessory.Tests
 				Assert.Equal(0, layout.YAxis.Min);
 				Assert.Equal(40, layout.YAxis.Max);
 
-				using (var shot = new Bitmap(diagram.Width, diagram.Height))
+				using (var shot = WidgetsTests.Screenshot(new Rectangle(diagram.PointToScreen(Point.Empty), diagram.Size)))
 				{
-					using (var g = Graphics.FromImage(shot))
-						g.CopyFromScreen(diagram.PointToScreen(Point.Empty), Point.Empty, shot.Size);
 					Rectangle client = layout.ClientBounds;
 					Assert.True(Count(shot, client, IsBlue) > 100);
 					Assert.True(Count(shot, client, IsGreen) > 30);

@@ -10,6 +10,7 @@ using SharpAccessory.Collections;
 using SharpAccessory.VisualComponents;
 using SharpAccessory.VisualComponents.Dialogs;
 using Xunit;
+using static SharpAccessory.Tests.VisualComponentTests;
 
 namespace SharpAccessory.Tests
 {
@@ -21,16 +22,6 @@ namespace SharpAccessory.Tests
 		public DialogsTests() { Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US"); }
 
 		public void Dispose() { Thread.CurrentThread.CurrentUICulture = uiCulture; }
-
-		private static IEnumerable<Control> All(Control c)
-		{
-			return c.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(All(child)));
-		}
-
-		private static T Find<T>(Form f, Func<T, bool> match = null) where T : Control
-		{
-			return All(f).OfType<T>().First(c => match == null || match(c));
-		}
 
 		private static Button Btn(Form f, string text) { return Find<Button>(f, b => b.Text == text); }
 
