@@ -273,8 +273,10 @@ namespace SharpAccessory.VisualComponents
 
 		private void OnInternalItemsChanged(object sender, EventArgs e)
 		{
-			// Clamps into the new range; with no items the index becomes 0.
+			// Clamps into the new range; with no items the index becomes 0. The animation position
+			// takes the clamped index, as in SetSelectedIndex.
 			selectedIndex = Math.Max(Math.Min(selectedIndex, items.Count - 1), 0);
+			animationIndex = selectedIndex;
 			wheel.Refresh();
 			OnItemsChanged(e);
 		}

@@ -228,6 +228,14 @@ namespace SharpAccessory.Tests
 				wheel.Items.RemoveAt(1);
 				wheel.Items.RemoveAt(1);
 				Assert.Equal(0, wheel.SelectedIndex);
+
+				wheel.Items.Clear();
+				wheel.Items.AddRange(new[] { "Mon", "Tue", "Wed", "Thu", "Fri", "Sat", "Sun" });
+				wheel.SelectedIndex = 6;
+				wheel.Items.RemoveAt(6);
+				Assert.Equal(5, wheel.SelectedIndex);
+				Assert.Equal(wheel.SelectedIndex, wheel.AnimationIndex);
+				Assert.Equal("Sat", wheel.Items[(int)wheel.AnimationIndex]);
 			}
 		}
 
