@@ -80,7 +80,9 @@ namespace SharpAccessory.Collections
         }
         public override void Remove(KeyValuePair item)
         {
-            dictionary.Remove(item.Key);
+            // Only a pair that the list holds loses its key, so a pair with the same key but
+            // another value leaves both stores as they are.
+            if (base.Contains(item)) dictionary.Remove(item.Key);
             base.Remove(item);
         }
         public override void RemoveAt(int index)

@@ -107,9 +107,9 @@ namespace SharpAccessory.Globalization
 			Accessory.EnsureNotNull("buffer", buffer);
 			Accessory.EnsureNotNull("encoding", encoding);
 
-			// The whole buffer is decoded at once. A byte order mark at its start is kept in the
-			// text.
-			return FromText(encoding.GetString(buffer));
+			// The whole buffer is decoded at once. A byte order mark at its start is dropped, so
+			// the first key is read as written.
+			return FromText(encoding.GetString(buffer).TrimStart('\uFEFF'));
 		}
 
 		/// <summary>

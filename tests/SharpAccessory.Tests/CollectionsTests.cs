@@ -64,6 +64,10 @@ namespace SharpAccessory.Tests
 			// A rejected pair leaves both stores as they were, and a freed key can be used again.
 			pairs.Add(new KeyValuePair("a", "5"));
 			Assert.Equal("5", pairs["a"]);
+			// A pair with a known key but another value is not in the list, so nothing is removed.
+			pairs.Remove(new KeyValuePair("a", "6"));
+			Assert.Equal("5", pairs["a"]);
+			Assert.Equal(3, pairs.Count);
 		}
 
 		[Fact]

@@ -51,6 +51,9 @@ namespace SharpAccessory.Tests
 			{
 				File.WriteAllText(file, "[K]ü", new UTF8Encoding(false));
 				Assert.Equal("ü", LanguagePack.FromFile(file, Encoding.UTF8)["K"]);
+				// A UTF-16 file starts with a byte order mark, which must not spoil the first key.
+				File.WriteAllText(file, "[K]ü", Encoding.Unicode);
+				Assert.Equal("ü", LanguagePack.FromFile(file)["K"]);
 			}
 			finally { File.Delete(file); }
 		}

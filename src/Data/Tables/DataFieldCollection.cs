@@ -175,8 +175,10 @@ namespace SharpAccessory.Data.Tables
 		{
 			Accessory.EnsureNotNull("dataField", dataField);
 			// The dictionary entry is removed by the field's name, and the list entry by the
-			// instance.
-			dictionary.Remove(dataField.Name);
+			// instance. Only a field that the list holds loses its name, so another field of the
+			// same name stays in both stores.
+			if (base.Contains(dataField))
+				dictionary.Remove(dataField.Name);
 			base.Remove(dataField);
 		}
 
