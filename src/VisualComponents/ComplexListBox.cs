@@ -510,6 +510,12 @@ namespace SharpAccessory.VisualComponents
             /// </param>
             public override void Remove(t item)
             {
+                // An item that is not in the collection is neither removed nor reported.
+                if (!base.Contains(item))
+                {
+                    return;
+                }
+
                 // The editor must be removed while the model is still in the list, because its
                 // position is looked up by the model's index.
                 parent.Remove(item);

@@ -218,7 +218,7 @@ namespace SharpAccessory.VisualComponents
 		public ControlTitleBar() : base(new PanelEx())
 		{
 			// The default font is created here and disposed with the bar.
-			this.font = new Font("Microsoft Sans Serif", 8.25f);
+			this.font = this.ownFont = new Font("Microsoft Sans Serif", 8.25f);
 			this.gradientColor = DEFAULT_GRADIENT_COLOR;
 			this.foreColor = DEFAULT_FORE_COLOR;
 			this.text = "";
@@ -259,17 +259,14 @@ namespace SharpAccessory.VisualComponents
 		}
 
 		/// <summary>
-		/// The current font is owned here, including one assigned through Font. It is disposed
-		/// after the Disposed handlers have run.
+		/// Only the bar's own font is disposed, after the Disposed handlers have run. A font
+		/// assigned through Font stays the caller's.
 		/// </summary>
 		protected override void OnDisposed(EventArgs e)
 		{
 			base.OnDisposed(e);
 
-			if (this.font != null)
-			{
-				this.font.Dispose();
-			}
+			this.ownFont.Dispose();
 		}
 
 		private void OnInternalMouseClick(object sender, MouseEventArgs e)
@@ -441,10 +438,15 @@ namespace SharpAccessory.VisualComponents
 
 		/// <summary>
 		/// Each setter repaints the buffer and then raises its event, even when the value is
-		/// unchanged. A replaced font is not disposed.
+		/// unchanged. The bar's own font is disposed once another takes its place.
 		/// </summary>
 		private void SetFont(Font font)
 		{
+			if (font != this.ownFont)
+			{
+				this.ownFont.Dispose();
+			}
+
 			this.font = font;
 
 			this.dbcTitle.RefreshBuffer();
@@ -508,6 +510,7 @@ namespace SharpAccessory.VisualComponents
 		private Color foreColor;
 		private string text;
 		private Font font;
+		private Font ownFont;
 
 		private DoubleBufferedControl dbcTitle;
 	}

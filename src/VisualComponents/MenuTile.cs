@@ -44,6 +44,8 @@ namespace SharpAccessory.VisualComponents
         Image                  image;
         Font                   hFont;
         Font                   lFont;
+        Font                   ownHFont;
+        Font                   ownLFont;
         bool                   isMouseOver;
 
 
@@ -245,8 +247,8 @@ namespace SharpAccessory.VisualComponents
             InnerControl.Paint += OnPaint;
 
             // These fonts belong to the tile and are disposed with it.
-            hFont = new Font("Arial", 11, FontStyle.Bold);
-            lFont = new Font("Arial", 7.5f);
+            hFont = ownHFont = new Font("Arial", 11, FontStyle.Bold);
+            lFont = ownLFont = new Font("Arial", 7.5f);
             image = null;
 
             hText = "";
@@ -266,10 +268,10 @@ namespace SharpAccessory.VisualComponents
 
         public override void Dispose()
         {
-            // Disposes whatever fonts the fields hold at that time, including fonts assigned
-            // through HFont and LFont.
-            hFont.Dispose();
-            lFont.Dispose();
+            // Disposes only the fonts the tile made. Fonts assigned through HFont and LFont stay
+            // the caller's, who may share them with other controls.
+            ownHFont.Dispose();
+            ownLFont.Dispose();
             base.Dispose();
         }
 
@@ -434,6 +436,8 @@ namespace SharpAccessory.VisualComponents
             // Null fonts are rejected; null heading or label text is stored as given.
             Accessory.EnsureNotNull("HFont", hFont);
 
+            // The tile's own font is no longer needed once another takes its place.
+            if (hFont != ownHFont) ownHFont.Dispose();
             this.hFont = hFont;
             InnerControl.Refresh();
         }
@@ -454,6 +458,7 @@ namespace SharpAccessory.VisualComponents
         {
             Accessory.EnsureNotNull("LFont", lFont);
 
+            if (lFont != ownLFont) ownLFont.Dispose();
             this.lFont = lFont;
             InnerControl.Refresh();
         }

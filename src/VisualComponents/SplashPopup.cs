@@ -19,6 +19,8 @@ namespace SharpAccessory.VisualComponents
 
 		private Font font;
 
+		private Font ownFont;
+
 		public string Text
 		{
 			get { return this.text; }
@@ -42,6 +44,8 @@ namespace SharpAccessory.VisualComponents
 			get { return this.font; }
 			set
 			{
+				if(value != this.ownFont)
+					this.ownFont.Dispose();
 				this.font = value;
 				this.Refresh();
 			}
@@ -67,21 +71,20 @@ namespace SharpAccessory.VisualComponents
 
 		public SplashPopup()
 		{
-			this.font = new Font("Microsoft Sans Serif", 8.25f);
+			this.font = this.ownFont = new Font("Microsoft Sans Serif", 8.25f);
 			this.foreColor = Color.Gray;
 			this.image = null;
 			this.text = "";
 		}
 		/// <summary>
-		/// The popup owns its font, including one assigned through Font, and disposes it after the
-		/// strip.
+		/// The popup disposes its own font after the strip. A font assigned through Font stays the
+		/// caller's.
 		/// </summary>
 		public override void Dispose()
 		{
 			base.Dispose();
 
-			if(this.font != null)
-				this.font.Dispose();
+			this.ownFont.Dispose();
 		}
 		/// <summary>
 		/// Draws the image first, then the text, then raises Paint, so subscribers draw on top. The

@@ -13,6 +13,8 @@ namespace SharpAccessory.VisualComponents
 		private        int         preferredWidth;
 		private        Font        lFont;
 		private        Font        hFont;
+		private        Font        ownLFont;
+		private        Font        ownHFont;
 		private        string      caption;
 		private        string      footer;
 		private        Image       image;
@@ -124,8 +126,8 @@ namespace SharpAccessory.VisualComponents
 			// Scaled to the display, for example a factor of 1.5 gives 600. The cast truncates any
 			// fraction.
 			this.preferredWidth = (int)(VisualComponent.OptimalScalingFactor * (float)DEFAULT_PREFERREDWIDTH);
-			hFont = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold);
-			lFont = new Font("Microsoft Sans Serif", 8.25f);
+			hFont = ownHFont = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold);
+			lFont = ownLFont = new Font("Microsoft Sans Serif", 8.25f);
 			image = null;
 			caption  = "";
 			footer   = "";
@@ -183,11 +185,11 @@ namespace SharpAccessory.VisualComponents
 				return;
 			}
 
-			// The fonts are disposed too, including any passed in through HFont or LFont, so such
-			// fonts must not be shared with other controls.
+			// The popup's own fonts are disposed too. Fonts passed in through HFont or LFont stay
+			// the caller's, so they may be shared with other controls.
 			base.Dispose();
-			this.lFont.Dispose();
-			this.hFont.Dispose();
+			this.ownLFont.Dispose();
+			this.ownHFont.Dispose();
 		}
 
 		protected override void OnPaint(PaintEventArgs e)
@@ -229,7 +231,9 @@ namespace SharpAccessory.VisualComponents
 		{
 			Accessory.EnsureNotNull("HFont", hFont);
 			EnsureNotDisposed();
-			// Only the reference is kept. This font is disposed together with the popup.
+			// Only the reference is kept. The popup's own font is disposed once another takes its
+			// place.
+			if(hFont != this.ownHFont) this.ownHFont.Dispose();
 			this.hFont = hFont;
 			PerformLayout();
 		}
@@ -238,6 +242,7 @@ namespace SharpAccessory.VisualComponents
 		{
 			Accessory.EnsureNotNull("LFont", lFont);
 			EnsureNotDisposed();
+			if(lFont != this.ownLFont) this.ownLFont.Dispose();
 			this.lFont = lFont;
 			PerformLayout();
 		}

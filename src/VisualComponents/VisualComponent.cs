@@ -944,7 +944,7 @@ namespace SharpAccessory.VisualComponents
 		/// </param>
 		/// <returns>
 		/// The exact bounding box of the string using the specified font and maximum
-		/// width, or <see cref="Rectangle.Empty"/> if the string has no size.
+		/// width, or <see cref="Rectangle.Empty"/> if the string has no size or no ink.
 		/// </returns>
 		public static Rectangle MeasureStringExact(string s, Font f, int width)
 		{
@@ -1041,6 +1041,10 @@ namespace SharpAccessory.VisualComponents
 			}
 			proc.Dispose();
 			bitmap.Dispose();
+
+			// White space alone leaves no ink, and so every side at -1.
+			if (top == -1)
+				return Rectangle.Empty;
 
 			// Shifting back by the margin makes the result relative to the point where the text is
 			// drawn, so it can be negative for ink left of or above that point.

@@ -76,6 +76,7 @@ namespace SharpAccessory.VisualComponents
 		private Color foreColor;
 		private bool showLines;
 		private Font font;
+		private Font ownFont;
 		private DoubleBufferedControl wheel;
 		private double animationIndex;
 		private Rectangle fontSize;
@@ -219,7 +220,7 @@ namespace SharpAccessory.VisualComponents
 
 			surface = Internals.Resources.LoadAsImage(Resources.InternalResource.Wheel_Surface);
 
-			font = new Font("Microsoft Sans Serif", 12.0F, FontStyle.Bold);
+			font = ownFont = new Font("Microsoft Sans Serif", 12.0F, FontStyle.Bold);
 			// The measured height of "A" sets both the item spacing and the drag and animation
 			// step.
 			fontSize = VisualComponent.MeasureStringExact("A", font);
@@ -274,11 +275,13 @@ namespace SharpAccessory.VisualComponents
 		private void OnInternalItemsChanged(object sender, EventArgs e)
 		{
 			// Clamps into the new range; with no items the index becomes 0. The animation position
-			// takes the clamped index, as in SetSelectedIndex.
+			// takes the clamped index, as in SetSelectedIndex, and a moved index is reported.
+			int oldIndex = selectedIndex;
 			selectedIndex = Math.Max(Math.Min(selectedIndex, items.Count - 1), 0);
 			animationIndex = selectedIndex;
 			wheel.Refresh();
 			OnItemsChanged(e);
+			if(selectedIndex != oldIndex)	OnSelectedIndexChanged(new EventArgs());
 		}
 
 		private void OnInternalEnabledChanged(object sender, EventArgs e)
@@ -551,6 +554,8 @@ namespace SharpAccessory.VisualComponents
 		{
 			Accessory.EnsureNotNull("Font", font);
 
+			// The wheel's own font is disposed once another takes its place.
+			if(font != ownFont)	ownFont.Dispose();
 			this.font = font;
 			this.fontSize = VisualComponent.MeasureStringExact("A", font);
 			wheel.Refresh();

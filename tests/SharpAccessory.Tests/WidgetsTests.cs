@@ -159,6 +159,12 @@ namespace SharpAccessory.Tests
 				Key(inner, Keys.Return);
 				Cursor.Position = new Point(600, 600);
 				Assert.Equal(new object[] { tile, tile }, senders);
+
+				// A font the caller shares between tiles stays usable when one of them is disposed.
+				var shared = new Font(FontFamily.GenericSansSerif, 9f);
+				tile.HFont = shared;
+				new MenuTile { HFont = shared, LFont = shared }.Dispose();
+				Assert.True(shared.GetHeight() > 0);
 			}
 		}
 
@@ -232,8 +238,10 @@ namespace SharpAccessory.Tests
 				wheel.Items.Clear();
 				wheel.Items.AddRange(new[] { "Mon", "Tue", "Wed", "Thu", "Fri", "Sat", "Sun" });
 				wheel.SelectedIndex = 6;
+				selectedChanged = 0;
 				wheel.Items.RemoveAt(6);
 				Assert.Equal(5, wheel.SelectedIndex);
+				Assert.Equal(1, selectedChanged);
 				Assert.Equal(wheel.SelectedIndex, wheel.AnimationIndex);
 				Assert.Equal("Sat", wheel.Items[(int)wheel.AnimationIndex]);
 			}

@@ -405,10 +405,10 @@ namespace SharpAccessory.VisualComponents.Diagrams
 			
 			int deltaX, deltaY;
 
-			// Subtracting bounds.X and bounds.Y compensates for the offset reported by
-			// MeasureStringExact.
-			deltaY = (size.Height - bounds.Height) / 2 + margin - bounds.Y;
-			deltaX = (size.Width - bounds.Width) / 2 + margin - bounds.X;
+			// Centred within the margins. Subtracting bounds.X and bounds.Y compensates for the
+			// offset reported by MeasureStringExact.
+			deltaY = (height - bounds.Height) / 2 + margin - bounds.Y;
+			deltaX = (width - bounds.Width) / 2 + margin - bounds.X;
 
 			g.DrawString(noData, lFont, Brushes.LightGray, new Rectangle(deltaX, deltaY, width, 0x7FFF));
 		}

@@ -54,6 +54,7 @@ namespace SharpAccessory.VisualComponents.Dialogs
 		private Panel pnlClient;
 
 		private bool hasDeclinedOrAccepted;
+		private bool allowRememberDecision = true;
 
 		#endregion
 
@@ -82,7 +83,8 @@ namespace SharpAccessory.VisualComponents.Dialogs
 		/// </summary>
 		public bool AllowDecline
 		{
-			get { return this.tsbDecline.Visible; }
+			// Available is the button's own setting; Visible is false too while the form is hidden.
+			get { return this.tsbDecline.Available; }
 			set { this.tsbDecline.Visible = value; }
 		}
 
@@ -91,8 +93,9 @@ namespace SharpAccessory.VisualComponents.Dialogs
 		/// </summary>
 		public bool AllowRememberDecision
 		{
-			get { return this.cbRememberDecision.Visible; }
-			set { this.cbRememberDecision.Visible = value; }
+			// Kept in a field, because the checkbox's Visible is false too while the form is hidden.
+			get { return this.allowRememberDecision; }
+			set { this.cbRememberDecision.Visible = this.allowRememberDecision = value; }
 		}
 
 		/// <summary>
