@@ -206,8 +206,7 @@ namespace SharpAccessory.Data.Tables
 
 			// The message is looked up by key, with the duplicate name passed as the message
 			// argument.
-			string message = Internals.Strings[DuplicateName, name];
-			throw new DuplicateKeyException(message, name);
+			throw new DuplicateKeyException(Internals.Strings[DuplicateName, name], name);
 		}
 	}
 }

@@ -511,7 +511,7 @@ namespace SharpAccessory.Data.Tables
 			Accessory.EnsureNotNull("predicate", predicate);
 
 			DataSet dataSet;
-			DataSet dataSet2;
+			DataSet newDataSet;
 			string name;
 			DataField dataField;
 			// Each accepted source set appends one new set to this table, even when it holds none
@@ -521,7 +521,7 @@ namespace SharpAccessory.Data.Tables
 				if (!predicate(dataSet))
 					continue;
 
-				dataSet2 = new DataSet(this);
+				newDataSet = new DataSet(this);
 				for (int j = 0; j < names.Length; j++) {
 					name = names[j];
 					// Names missing from a source set are skipped for that set only.
@@ -532,12 +532,12 @@ namespace SharpAccessory.Data.Tables
 					// Copy creates a new field owned by the new set. Link adds the source instance
 					// itself, so a later change appears in both tables.
 					if (importOperation == ImportOperation.Copy)
-						dataSet2.DataFields.Add(new DataField(dataSet2, dataField)); // Import copy of field
+						newDataSet.DataFields.Add(new DataField(newDataSet, dataField)); // Import copy of field
 					else
-						dataSet2.DataFields.Add(dataField); // Import link to field
+						newDataSet.DataFields.Add(dataField); // Import link to field
 				}
 
-				dataSets.Add(dataSet2);
+				dataSets.Add(newDataSet);
 			}
 		}
 
@@ -603,7 +603,7 @@ namespace SharpAccessory.Data.Tables
 
 			DataField field;
 			DataSet dataSet;
-			DataSet dataSet2;
+			DataSet relatedDataSet;
 			DataField key;
 			string name;
 			for (int i = 0; i < dataSets.Count; i++) {
@@ -615,23 +615,23 @@ namespace SharpAccessory.Data.Tables
 				key = dataSet.DataFields[fk];
 				// Only the first source set with a matching key is used, even if others also
 				// match.
-				dataSet2 = FindDataSetByKey(source, pk, key);
-				if (dataSet2 == null)
+				relatedDataSet = FindDataSetByKey(source, pk, key);
+				if (relatedDataSet == null)
 					continue;
 
 				// The predicate tests the related source set, not the set being extended.
-				if (!predicate(dataSet2))
+				if (!predicate(relatedDataSet))
 					continue;
 
 				for (int j = 0; j < names.Length; j++) {
 					name = names[j];
-					if (!dataSet2.DataFields.Contains(name))
+					if (!relatedDataSet.DataFields.Contains(name))
 						continue;
 
 					// If the target set already holds a field with this name, Add throws
 					// DuplicateKeyException. Sets processed before that keep their imported
 					// fields.
-					field = dataSet2.DataFields[name];
+					field = relatedDataSet.DataFields[name];
 					if (importOperation == ImportOperation.Copy)
 						dataSet.DataFields.Add(new DataField(dataSet, field)); // Import copy of field
 					else
