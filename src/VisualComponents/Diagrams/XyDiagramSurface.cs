@@ -493,7 +493,7 @@ namespace SharpAccessory.VisualComponents.Diagrams
 
 		private void RenderTicksY(Graphics g)
 		{
-			double tick, numX;
+			double tick, dY;
 			Rectangle rect;
 			int x, y;
 			SolidBrush brush;
@@ -511,14 +511,14 @@ namespace SharpAccessory.VisualComponents.Diagrams
 			h = layout.ClientBounds.Height - 1;
 			// This is the same interval count as on the X axis.
 			num = (int)((max - min + tick / 2) / tick);
-			numX = 1.0 * h / num;
+			dY = 1.0 * h / num;
 			brush = new SolidBrush(foreColor);
 
 			Pen pen = new Pen(tickColor);
 
 			for (int q = 0; q <= num; q++)
 			{
-				y = (int)(q * numX + 0.5);
+				y = (int)(q * dY + 0.5);
 
 				if (q == num && y != h)
 				{

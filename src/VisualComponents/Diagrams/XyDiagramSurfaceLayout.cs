@@ -119,21 +119,21 @@ namespace SharpAccessory.VisualComponents.Diagrams
 		/// Turns a zero-width range into one running from zero to the next 1-2-5 step at or beyond
 		/// the value. For example, 3 gives [0, 5], -3 gives [-5, 0] and 0 gives [0, 1].
 		/// </summary>
-		private void DilateBounds(ref double i1, ref double i2)
+		private void DilateBounds(ref double min, ref double max)
 		{
 			// Round by next tick
-			i2 = this.GetNextTick(i2, true);
+			max = this.GetNextTick(max, true);
 
 			// Check for negative overflow
-			if (i2 < 0)
+			if (max < 0)
 			{
 				// Negative values keep zero as the upper end.
-				i1 = i2; // aaaannnnd FLIP!
-				i2 = 0;  // aaaannnnd FLOP!
+				min = max; // aaaannnnd FLIP!
+				max = 0;  // aaaannnnd FLOP!
 			}
 			else
 			{
-				i1 = 0;
+				min = 0;
 			}
 		}
 
