@@ -335,10 +335,8 @@ namespace SharpAccessory.VisualComponents
         /// </summary>
         private void RemoveAt(int index)
         {
-            T                model;
             ItemEditor          control;
 
-            model = items[index];
             control = controls[index];
             // Handlers are detached before Dispose so that disposing the editor here does not call
             // OnControlDisposed and remove the item a second time.

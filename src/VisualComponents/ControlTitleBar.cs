@@ -382,15 +382,15 @@ namespace SharpAccessory.VisualComponents
 		/// Lightens a color by END_COLOR_PLUS per channel and drops alpha. The default (0, 80, 220)
 		/// gives (100, 180, 255).
 		/// </summary>
-		private Color GetOptimalEndColor(Color foreColor)
+		private Color GetOptimalEndColor(Color color)
 		{
 			int b;
 			int g;
 			int r;
 
-			r = foreColor.R;
-			g = foreColor.G;
-			b = foreColor.B;
+			r = color.R;
+			g = color.G;
+			b = color.B;
 
 			if (r + ControlTitleBar.END_COLOR_PLUS < 255)
 			{

@@ -137,8 +137,8 @@ namespace SharpAccessory.VisualComponents
             ListViewItem            itemY;
             ListViewItem.ListViewSubItem subitemX;
             ListViewItem.ListViewSubItem subitemY;
-            IComparable             tagX;
-            IComparable             tagY;
+            IComparable             keyX;
+            IComparable             keyY;
             int                     result;
 
             itemX = (ListViewItem) x;
@@ -166,25 +166,25 @@ namespace SharpAccessory.VisualComponents
 
             if (useTags && tagsCompatible)
             {
-                tagX = (IComparable) subitemX.Tag;
+                keyX = (IComparable) subitemX.Tag;
             }
             else
             {
                 // Text comparison is culture-sensitive string order, so "10" sorts before "9";
                 // numeric order needs comparable tags with UseTags set.
-                tagX = subitemX.Text;
+                keyX = subitemX.Text;
             }
 
             if (useTags && tagsCompatible)
             {
-                tagY = (IComparable) subitemY.Tag;
+                keyY = (IComparable) subitemY.Tag;
             }
             else
             {
-                tagY = subitemY.Text;
+                keyY = subitemY.Text;
             }
 
-            result = tagX.CompareTo(tagY);
+            result = keyX.CompareTo(keyY);
 
             // Descending order simply negates the ascending result.
             if (sortOrder == SortOrder.Descending)

@@ -326,8 +326,8 @@ namespace SharpAccessory.VisualComponents
 
             // With a scaling factor of 1.5 the margin is 15, so a tile 100 pixels wide gets a
             // content area 70 pixels wide.
-            int             top = (int) (MARGIN * VisualComponent.OptimalScalingFactor);
-            Rectangle       bounds = new Rectangle(top, top, Width - 2 * top, Height - 2 * top);
+            int             margin = (int) (MARGIN * VisualComponent.OptimalScalingFactor);
+            Rectangle       bounds = new Rectangle(margin, margin, Width - 2 * margin, Height - 2 * margin);
 
             // The clip keeps image and text out of the margin and the border.
             e.Graphics.SetClip(bounds);
@@ -373,7 +373,7 @@ namespace SharpAccessory.VisualComponents
             float           hBaseLine;
 
             // The same scaled margin is used as the gap between the heading and the label.
-            int             top = (int) (MARGIN * VisualComponent.OptimalScalingFactor);
+            int             margin = (int) (MARGIN * VisualComponent.OptimalScalingFactor);
 
             brush = new SolidBrush(InnerControl.ForeColor);
             hSize = VisualComponent.MeasureStringExact(hText, hFont, r.Width);
@@ -401,7 +401,7 @@ namespace SharpAccessory.VisualComponents
 
             // The label starts one margin below the heading. Its height is effectively unbounded;
             // the clip limits what shows.
-            lLayout = new Rectangle(r.X - lSize.X, hLayout.Bottom + top - lSize.Y, r.Width, 32767);
+            lLayout = new Rectangle(r.X - lSize.X, hLayout.Bottom + margin - lSize.Y, r.Width, 32767);
             g.DrawString(hText, hFont, brush, hLayout);
 
             // The label is only shown while the mouse is over the tile.

@@ -112,13 +112,13 @@ namespace SharpAccessory.VisualComponents
 			// Subtracting the measured box's own offset centres the visible text. With a bounds
 			// height of 100, a measured height of 20 and an offset of 3, y is the bounds Y plus
 			// 37.
-			Rectangle temp = VisualComponent.MeasureStringExact(this.text, this.font, this.textBounds.Width);
+			Rectangle textSize = VisualComponent.MeasureStringExact(this.text, this.font, this.textBounds.Width);
 			Region region = g.Clip;
 			Brush br;
 			int x, y;
 			
-			y = textBounds.Y + (this.textBounds.Height - temp.Height) / 2 - temp.Y;
-			x = this.textBounds.X + (this.textBounds.Width - temp.Width) / 2 - temp.X;
+			y = textBounds.Y + (this.textBounds.Height - textSize.Height) / 2 - textSize.Y;
+			x = this.textBounds.X + (this.textBounds.Width - textSize.Width) / 2 - textSize.X;
 			// The very tall layout box means wrapped text is never cut by the layout; the clip to
 			// TextBounds limits what shows.
 			rectangle = new Rectangle(x, y, this.textBounds.Width, short.MaxValue);

@@ -125,7 +125,7 @@ namespace SharpAccessory.VisualComponents
 			Opacity          = POPUP_OPACITY;
 			// Scaled to the display, for example a factor of 1.5 gives 600. The cast truncates any
 			// fraction.
-			this.preferredWidth = (int)(VisualComponent.OptimalScalingFactor * (float)DEFAULT_PREFERREDWIDTH);
+			this.preferredWidth = (int)(VisualComponent.OptimalScalingFactor * DEFAULT_PREFERREDWIDTH);
 			hFont = ownHFont = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold);
 			lFont = ownLFont = new Font("Microsoft Sans Serif", 8.25f);
 			image = null;

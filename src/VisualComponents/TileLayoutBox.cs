@@ -217,7 +217,7 @@ namespace SharpAccessory.VisualComponents
 			if(numControls == 0)	return Size.Empty;
 
 			int width, height;
-			double bestRatio, ratio, order, ratio2;
+			double bestRatio, ratio, longSide, shortSide;
 			Size size = minimumTileSize;
 			bestRatio = -1.0F;
 
@@ -236,13 +236,13 @@ namespace SharpAccessory.VisualComponents
 				if(width < minimumTileSize.Width || width > maximumTileSize.Width)
 				{	continue;
 				}
-				order = Math.Max(width, height);
-				ratio2 = Math.Min(width, height);
+				longSide = Math.Max(width, height);
+				shortSide = Math.Min(width, height);
 
 				// Short side over long side, 1 for square. Layouts leaving two or more cells empty
 				// score 0, so they are kept only when no better-filled layout fits; ties keep
 				// fewer columns.
-				if(row * column - numControls < 2)	ratio = ratio2 / order;
+				if(row * column - numControls < 2)	ratio = shortSide / longSide;
 				else								ratio = 0.0F;
 
 				if(ratio > bestRatio)

@@ -367,7 +367,7 @@ namespace SharpAccessory.VisualComponents
 			// Images that are not Bitmaps, such as metafiles, are rasterised into a temporary
 			// Bitmap that is disposed after drawing. The caller's image is never disposed.
 			if (image is Bitmap)
-				DrawImageDisabled((Bitmap)(object)image, g, r);
+				DrawImageDisabled((Bitmap)image, g, r);
 			else
 				using (Bitmap bitmap = new Bitmap(image))
 				{
@@ -954,7 +954,7 @@ namespace SharpAccessory.VisualComponents
 
 			// The bitmap takes the control's DPI so the text renders at the same pixel size as on
 			// screen.
-			PointF margin = ControlResolution;
+			PointF resolution = ControlResolution;
 
 			// Write the string to a bitmap
 			int inflate = (int)(10 * OptimalScalingFactor);
@@ -962,7 +962,7 @@ namespace SharpAccessory.VisualComponents
 			int height = (int)(size.Height + inflate*2);
 			int wi     = (int)(size.Width  + inflate*2);
 			Bitmap bitmap = new Bitmap(wi, height);
-			bitmap.SetResolution(margin.X, margin.Y);
+			bitmap.SetResolution(resolution.X, resolution.Y);
 
 			// The layout is width wide, not wi, so wrapping matches the MeasureString call above.
 			// Its height is left practically unbounded.

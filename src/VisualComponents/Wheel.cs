@@ -244,15 +244,15 @@ namespace SharpAccessory.VisualComponents
 			EnsureNotDisposed();
 
 			double s, a;
-			double dir = Math.Abs(change);
-			double dir_direction = Math.Sign(change);
+			double distance = Math.Abs(change);
+			double direction = Math.Sign(change);
 
-			s = dir / (2.0F * fontSize.Height);
-			a = dir / s;
+			s = distance / (2.0F * fontSize.Height);
+			a = distance / s;
 
 			for(int i = 0; i < a; i++)
 			{
-				double index = selectedIndex + dir_direction * i * s;
+				double index = selectedIndex + direction * i * s;
 				index = AlignIndex(index);
 				SetAnimationIndex(index);
 			}
@@ -348,10 +348,10 @@ namespace SharpAccessory.VisualComponents
 				double index;
 				// Dragging 2 × font height pixels moves one item; dragging down lowers the index.
 				// Example: height 10, 30 px down from index 2 gives 0.5.
-				double dir = 1.0 / (2.0F * fontSize.Height);
+				double step = 1.0 / (2.0F * fontSize.Height);
 				double change = e.Y - mouseDown.Y;
 	
-				index = selectedIndex - change * dir;
+				index = selectedIndex - change * step;
 				index = AlignIndex(index);
 				SetAnimationIndex(index);
 			}
@@ -399,7 +399,7 @@ namespace SharpAccessory.VisualComponents
 		}
 		private void OnInternalPaint(object sender, PaintEventArgs e)
 		{
-			Rectangle font;
+			Rectangle textSize;
 			SolidBrush sb = new SolidBrush(Color.FromArgb(175, foreColor));
 
 			// Subtracting the measured Y offset centers the glyph box rather than the draw origin.
@@ -424,9 +424,9 @@ namespace SharpAccessory.VisualComponents
 				// Only items whose line falls within the control are drawn.
 				if(lineY >= 0 - fontSize.Height - fontSize.Y && lineY <= wheel.Height)
 				{
-					font = VisualComponent.MeasureStringExact(str, this.font);
+					textSize = VisualComponent.MeasureStringExact(str, this.font);
 
-					int x = (wheel.Width - font.Width) / 2 - font.X;
+					int x = (wheel.Width - textSize.Width) / 2 - textSize.X;
 					e.Graphics.DrawString(str, this.font, sb, x, lineY);
 				}
 			}
